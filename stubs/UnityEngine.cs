@@ -43,7 +43,6 @@ namespace UnityEngine
 
 		public static Color Lerp( Color from, Color to, float t )
 		{
-			t = System.Math.Clamp( t, 0.0f, 1.0f );
 			return new Color( from.r + ( to.r - from.r ) * t, from.g + ( to.g - from.g ) * t, from.b + ( to.b - from.b ) * t, from.a + ( to.a - from.a ) * t );
 		}
 	}
