@@ -62,7 +62,7 @@ sdk.SendMessage( "onPaymentCancel", "cancelled by user" );
 Console.WriteLine( "payment ended: " + platforms.IsPaymentStateCode() + " (" + platforms.paymentStateCode + ")" );
 sdk.SendMessage( "SendJavaLogoutMsg" );
 sdk.SendMessage( "onLogoutSuccess", "logged out" );
-Console.WriteLine( "logout: " + platforms.logoutDidSuccessful + " (" + platforms.loginMsg + ")" );
+Console.WriteLine( "logout: " + platforms.logoutDidSuccessful + " (" + platforms.logoutMsg + ")" );
 PlayerStat[] players = PlatformsUnity.JsonToClasses<PlayerStat>( "[{\"openid\":\"A1\",\"pf\":\"qq\"},{\"openid\":\"B2\",\"pf\":\"wx\"}]" );
 foreach( PlayerStat player in players ) {
 	Console.WriteLine( "player: openid " + player.openid + ", pf " + player.pf );

@@ -182,13 +182,13 @@ public class PlatformsUnity : MonoBehaviour
     public void onLogoutError(string msg)
     {
         this.logoutDidSuccessful = false;
-        this.loginMsg = msg;
+        this.logoutMsg = msg;
     }
 
     public void onLogoutSuccess(string msg)
     {
         this.logoutDidSuccessful = true;
-        this.loginMsg = msg;
+        this.logoutMsg = msg;
     }
 
     public void onPaymentError(string msg)

@@ -67,6 +67,10 @@ public class PlatformsTests
 		m_Sdk.SendMessage( "onLoginCancel", "cancelled" );
 		Assert.False( m_Platforms.loginDidSuccessful );
 		Assert.Equal( "cancelled", m_Platforms.loginMsg );
+
+		m_Sdk.SendMessage( "onLogoutSuccess", "logged out" );
+		Assert.True( m_Platforms.logoutDidSuccessful );
+		Assert.Equal( ( "cancelled", "logged out" ), ( m_Platforms.loginMsg, m_Platforms.logoutMsg ) );
 	}
 
 	[Fact]
