@@ -126,11 +126,11 @@ public class PlatformsUnity : MonoBehaviour
         string uidKey = "-userId-";
         string ticketKey = "-ticket-";
         int userNameIndex = userNameKey.Length;
-        int uidIndex = msg.IndexOf(uidKey) - userNameIndex;
-        this.userName = msg.Substring(userNameIndex, uidIndex);
-        int sidIndex = msg.IndexOf(ticketKey) - userNameKey.Length - uidKey.Length - uidIndex;
-        int startIndex = userNameKey.Length + uidKey.Length + uidIndex;
-        this.loginSid = msg.Substring(startIndex, sidIndex);
+        int userNameLength = msg.IndexOf(uidKey) - userNameIndex;
+        this.userName = msg.Substring(userNameIndex, userNameLength);
+        int sidLength = msg.IndexOf(ticketKey) - userNameKey.Length - uidKey.Length - userNameLength;
+        int startIndex = userNameKey.Length + uidKey.Length + userNameLength;
+        this.loginSid = msg.Substring(startIndex, sidLength);
         int ticketIdIndex = userNameKey.Length + uidKey.Length + this.userName.Length + this.loginSid.Length + ticketKey.Length;
         int ticketIdLength = msg.Length - userNameKey.Length - uidKey.Length - this.userName.Length - this.loginSid.Length - ticketKey.Length;
         this.ticketId = msg.Substring(ticketIdIndex, ticketIdLength);
@@ -244,11 +244,9 @@ public class PlatformsUnity : MonoBehaviour
         {
             return;
         }
-        AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        using (androidJavaClass)
+        using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            AndroidJavaObject androidJavaObject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
-            using (androidJavaObject)
+            using (AndroidJavaObject androidJavaObject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
             {
                 androidJavaObject.Call(strFunctionName, args);
             }
