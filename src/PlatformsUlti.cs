@@ -14,8 +14,7 @@ public  class PlatformsUlti {
         string day = now.Day.ToString("00");
         string hour = now.Hour.ToString("00");
         string minute = now.Minute.ToString("00");
-        string time = year + month + day + hour + minute;
-        return time;
+        return year + month + day + hour + minute;
     }
 
     public static string PlatformName
@@ -35,47 +34,40 @@ public  class PlatformsUlti {
         }
         string output = MiniJSON.jsonEncode(tmp);
         byte[] bytes = System.Text.Encoding.UTF8.GetBytes(output);
-        string encoded = System.Convert.ToBase64String(bytes);
-        return encoded;
+        return System.Convert.ToBase64String(bytes);
     }
 
     public static string Str4Random()
     {
         int length = 4;
-        string lowerStrPool = "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ";
-        string upperStrPool = "0123456789";
-        string mixStrPool = lowerStrPool + upperStrPool;
+        string letterStrPool = "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ";
+        string digitStrPool = "0123456789";
+        string mixStrPool = letterStrPool + digitStrPool;
         StringBuilder sb = new StringBuilder(length);
         for (int i = 0; i < length; i++)
         {
-            int dataLength = UnityEngine.Random.Range(0, mixStrPool.Length);
-            char c = mixStrPool[dataLength];
+            int randomIndex = UnityEngine.Random.Range(0, mixStrPool.Length);
+            char c = mixStrPool[randomIndex];
             sb.Append(c);
         }
-        sb.Append(lowerStrPool[UnityEngine.Random.Range(0, lowerStrPool.Length)]);
-        sb.Append(upperStrPool[UnityEngine.Random.Range(0, upperStrPool.Length)]);
-        string outStr = sb.ToString().Substring(0, 4);
-        return outStr;
+        sb.Append(letterStrPool[UnityEngine.Random.Range(0, letterStrPool.Length)]);
+        sb.Append(digitStrPool[UnityEngine.Random.Range(0, digitStrPool.Length)]);
+        return sb.ToString().Substring(0, 4);
     }
     //DESSgin
     public static string DESSgin(string time)
     {
-        string encrypted;
         string patten = "COINSAGA";
-        string name = PlatformName;
-        string value = patten + "|" + name.ToString() + "|" + time;
+        string value = patten + "|" + PlatformName + "|" + time;
         DESTool.MYDES run = new DESTool.MYDES();
-        encrypted = run.Encrypt(value, DESKey);
-        return encrypted;
+        return run.Encrypt(value, DESKey);
     }
 
     public static string DESSginRegister(string username, string login_id, string platformid, string time)
     {
-        string encrypted;
         string value = username + "|" + login_id + "|" + platformid.ToString() + "|" + time;
         DESTool.MYDES run = new DESTool.MYDES();
-        encrypted = run.Encrypt(value, DESKey);
-        return encrypted;
+        return run.Encrypt(value, DESKey);
     }
 
 }

@@ -114,8 +114,7 @@ public class PlatformsUnity : MonoBehaviour
 
     public static T[] JsonToClasses<T>(string json) where T : class
     {
-        T[] classes = JsonFx.Json.JsonReader.Deserialize<T[]>(json);
-        return classes;
+        return JsonFx.Json.JsonReader.Deserialize<T[]>(json);
     }
 
     public void onLoginSuccess(string msg)
